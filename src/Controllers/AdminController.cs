@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using RalteRex.Models;
+using System.Data;
+using System.Data.Entity;
+
+namespace RalteRex.Controllers
+{
+    public class AdminController : Controller
+    {
+        // GET: /Admin/
+        public ActionResult index(Admin e)
+        {
+            return View(e);
+        }
+        public ActionResult UserProfile()
+        {
+            return View();
+        }
+        public ActionResult AdminHome()
+        {
+            return View();
+        }
+        public ActionResult AddDoc()
+        {
+            return View();
+        }
+        public ActionResult AddDis()
+        {
+
+            return View();
+        }
+        public ActionResult SaveDis(Disease d)
+        {
+            userEntities2 e = new userEntities2();
+                d.Id = 1;
+                d.DateUpdated = Convert.ToString(DateTime.UtcNow);
+                e.Entry(d).State = EntityState.Modified;
+                e.SaveChanges();
+
+
+                for (int i = 0; i < Request.Files.Count; i++)
+                {
+                    HttpPostedFileBase f = Request.Files[i];
+
+                    string name = d.Id + "_" + i + ".jpg";
+
+                    f.SaveAs(Server.MapPath("~\\image\\dis\\" + name));
+                }
+                Response.Write("<script language='javascript'>alert('Successfully Disease Add');</script>");
+                return RedirectToAction("AddDis");
+            
+        }
+        public ActionResult ViewDoc()
+        {
+            return View();
+        }
+        public ActionResult Doc()
+        {
+            userEntities2 e = new userEntities2();
+            ViewBag.n = from x in e.Doctors
+                        select x;
+            return View("ViewDoc");
+
+        }
+        public ActionResult DocRates()
+        {
+            userEntities2 e = new userEntities2();
+
+            ViewBag.n = e.Doctors.OrderByDescending(x => x.NoOfAppointments);
+            return View("ViewDoc");
+
+        }
+        public ActionResult DelDoc()
+        {
+            return View();
+        }
+
+        public ActionResult ViewForDoc()
+        {
+            userEntities2 e = new userEntities2();
+            var r = from x in e.Doctors
+                    select x;
+            return View("DelDoc",r);
+        }
+        public ActionResult DeletionDocOccure(Doctor d)
+        {
+            userEntities2 e = new userEntities2();
+            Doctor tmp1 = e.Doctors.First(x => x.Id == d.Id);
+            e.Doctors.Remove(tmp1);
+            e.SaveChanges();
+            return RedirectToAction("ViewForDoc");
+
+        }
+        public ActionResult UpdateAdmin()
+        {
+            userEntities2 e = new userEntities2();
+            Admin a = new Admin();
+            a.Id =(int)Session["user"];
+            a = e.Admins.First(x => x.Id == a.Id);
+            TempData["n"] = (e.Status.First(x => x.User.Equals(a.Name)));
+            return View(a);
+
+        }
+
+        public ActionResult Edit(Admin e,Status s)
+        {
+
+            s.User = e.Name;
+            s.Pass = e.pass;
+            userEntities2 tmp = new userEntities2();
+            tmp.Entry(s).State = EntityState.Modified;
+            tmp.SaveChanges();
+            tmp.Entry(e).State = EntityState.Modified;
+            tmp.SaveChanges();
+            e.Id = (int)Session["user"];
+            e = tmp.Admins.First(x => x.Id == e.Id);
+            return View("index",e);
+           
+        }
+        public ActionResult UpdateDoc()
+        {
+            return View();
+        }
+        public ActionResult Alldoc4Update()//all doctors to view for update
+        {
+            userEntities2 e = new userEntities2();
+            var r = from x in e.Doctors
+                    select x;
+            return View("UpdateDoc",r);
+        }
+        public ActionResult View4Update(Doctor d)//view doc for update
+        {
+
+            return View(d);
+        }
+        public ActionResult UpdateOccure(Doctor d)// occure updatation of doctor
+        {
+            userEntities2 tmp = new userEntities2();
+            Doctor tmp1 = tmp.Doctors.First(x => x.Id == d.Id);
+            Status s = new Status();
+            s = tmp.Status.First(x => x.User.Trim().Equals(tmp1.Name.Trim()));
+            
+                s.User = d.Name;
+                s.Pass = d.Password;
+                tmp.Entry(s).State = EntityState.Modified; 
+            
+                tmp1.Name = d.Name;
+                tmp1.Hospital = d.Hospital;
+                tmp1.Clinic = d.Clinic;
+                tmp1.Email = d.Email;
+                tmp1.Password = d.Password;
+                tmp1.sex = d.sex;
+                tmp1.month = d.month;
+                tmp1.Telephone_ = d.Telephone_;
+                tmp1.City = d.City;
+                tmp.Entry(tmp1).State = EntityState.Modified;
+                tmp.SaveChanges();
+                Admin a = new Admin();
+                a.Id = (int)Session["user"];
+                a = tmp.Admins.First(x => x.Id == a.Id);
+                
+                return View("index",a);
+               
+
+
+            
+
+        }
+
+
+
+    }
+}

@@ -1,0 +1,119 @@
+using System;
+using System.Linq;
+using System.Web;
+using System.Web.Mvc;
+using RalteRex.Models;
+namespace RalteRex.Controllers
+{
+    public class HomeController : Controller
+    {
+        public ActionResult Index()
+        {
+            userEntities2 db = new userEntities2(); 
+            var iuser = new Models.Disease();
+            iuser = db.Diseases.First();
+            ViewBag.n = db.Feedbacks;
+       
+            return View(iuser);
+
+        }
+        public ActionResult About()
+        { 
+            userEntities2 db = new userEntities2();
+           var doc= db.Doctors.OrderByDescending(x=>x.NoOfAppointments);
+
+              return View(doc);
+
+         
+        }
+        public ActionResult Contact()
+        {
+           
+            return View();
+        }
+
+        public ActionResult login()
+        {
+            return View();
+        }
+        [HttpPost]
+        public ActionResult check()
+        {
+            userEntities2 db = new userEntities2(); 
+            var uname = Request["name"];
+            var password = Request["pass"];
+          
+
+            Status s = new Status();
+            try
+            {
+                s = db.Status.First(x => (x.User.Equals(uname) && x.Pass.Equals(password)));
+
+                if (s.Status1.Equals("pat"))
+                {
+                    Patient p = new Patient();
+                
+                        p = db.Patients.First(x => (x.Name.Equals(uname) && x.Password.Equals(password)));
+                    Session["user"] = p.Id;
+                  
+                    return View("../Patient/login",p);
+                }
+                else if (s.Status1.Equals("doc"))
+                {
+                    Doctor doc = new Doctor();
+                    doc = db.Doctors.First(x => (x.Name.Equals(uname) && x.Password.Equals(password)));
+                    Session["user"] = doc.Id;
+               
+                    return View("../Doctor/login",doc);
+                }
+                else
+                {
+                    Admin ad = new Admin();
+                    ad = db.Admins.First(x=>(x.Name.Equals(uname) && x.pass.Equals(password)));
+                    Session["user"] = ad.Id;
+                  
+                    return View("../Admin/index", ad);
+                }
+
+            }
+            catch
+            {
+                TempData["n"] = "i m";
+                return RedirectToAction("login");
+
+            }
+
+
+        }
+        public ActionResult logout()
+        {
+            Session["user"] = null;
+            Session.Contents.RemoveAll();
+            Session.Abandon();
+            return View("login");
+        }
+
+        public ActionResult search1(String s)
+        {
+            userEntities2 db = new userEntities2();
+
+            var results = (from e in db.Doctors
+                           where (e.Name.Contains(s) || e.City.Contains(s) || e.Clinic.Contains(s) || e.Hospital.Contains(s))
+                           select e);
+            ViewBag.n = results;
+            return View("Search");
+        }
+
+        public ActionResult Search()
+        {
+
+            return View();
+        }
+
+        public ActionResult multiImage(Disease d)
+        {
+            return View(d);
+        }
+
+    }
+}
