@@ -5,7 +5,7 @@ using System.Web;
 using System.Web.Mvc;
 using RalteRex.Models;
 using System.Data;
-using System.Data.Entity;
+using Microsoft.EntityFrameworkCore;
 using System.Web.UI;
 
 namespace RalteRex.Controllers

@@ -171,7 +171,7 @@ namespace RalteRex.Controllers
             status = db.Status.First(x => x.User.Trim().Equals(pat.Name.Trim()));
             status.User = d.Name;
             status.Pass = d.Password;
-            db.Entry(status).State = System.Data.EntityState.Modified;
+            db.Entry(status).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             pat.Name = d.Name;
             pat.Email = d.Email;
             pat.Password = d.Password;
@@ -183,7 +183,7 @@ namespace RalteRex.Controllers
             pat.first = d.first;
             pat.last = d.last;
 
-            db.Entry(pat).State = System.Data.EntityState.Modified;
+            db.Entry(pat).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
             db.SaveChanges();
 
             var pat1 = new Patient();

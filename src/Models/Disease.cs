@@ -1,6 +1,6 @@
 using System;
 using System.Web;
-using System.Data.Entity;
+using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 namespace RalteRex.Models

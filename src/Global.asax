@@ -1,0 +1,1 @@
+<%@ Application Inherits="RalteRex.MvcApplication" Language="C#" %>
