@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Net;
+using System.Text.RegularExpressions;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
@@ -52,6 +53,29 @@ public class Site
         return Post("Home/check", "name", name, "pass", pass);
     }
 
+    // Signs a doctor up with a photo and gives the doctor's name; the password is "pw".
+    public static string NewDoctor(string city = "Town", string clinic = "", string hospital = "", int fee = 100)
+    {
+        var fname = Unique("Doc");
+        new Site().PostFiles("Doctor/Save", 1, "fname", fname, "lname", "X", "Address", "1 St", "City", city, "Email", "d@x", "Password", "pw",
+            "sex", "F", "month", "1", "Telephone_", "1", "Hospital", hospital, "Clinic", clinic, "AppointmentFee", fee.ToString());
+        return fname + " X";
+    }
+
+    // Signs a patient up with a photo, logs this client in as the patient and gives the patient's home page.
+    public string NewPatient(int first = 0, int last = 0)
+    {
+        var fname = Unique("Pat");
+        PostFiles("Patient/Save", 1, "fname", fname, "lname", "Y", "Address", "2 Rd", "City", "Town", "Email", "p@x", "Password", "pw",
+            "sex", "M", "Desease", "flu", "month", "2", "Telephone_", "2", "first", first.ToString(), "last", last.ToString());
+        return Login(fname + " Y", "pw");
+    }
+
+    public static int DoctorId(string name)
+    {
+        return int.Parse(Regex.Match(new Site().Get("Home/About"), @"Profile/(\d+)"">" + name + "<").Groups[1].Value);
+    }
+
     private string Send(string path, HttpContent content)
     {
         var response = client.PostAsync(path, content).Result;
@@ -60,14 +84,18 @@ public class Site
         return text;
     }
 
-    public static string Sql(string query)
+    // The query's :'v' stands for the value v.
+    public static string Sql(string query, string v = "")
     {
-        var psql = new ProcessStartInfo("psql", new[] { "-h", "127.0.0.1", "-U", "clinic", "-d", "clinic", "-qtAc", query })
+        var psql = new ProcessStartInfo("psql", new[] { "-h", "127.0.0.1", "-U", "clinic", "-d", "clinic", "-qtA", "-v", "v=" + v })
         {
+            RedirectStandardInput = true,
             RedirectStandardOutput = true
         };
         psql.Environment["PGPASSWORD"] = "clinic";
         using var process = Process.Start(psql)!;
+        process.StandardInput.WriteLine(query + ";");
+        process.StandardInput.Close();
         var output = process.StandardOutput.ReadToEnd().Trim();
         process.WaitForExit();
         return output;

@@ -73,7 +73,7 @@ namespace RalteRex.Controllers
 
                 string name = d.Id + ".jpg";
 
-                f.SaveAs(Server.MapPath("~\\image\\doc\\" + name));
+                f.SaveAs(Server.MapPath("~/image/doc/" + name));
             }
             Response.Write("<script language='javascript'>alert('Successfully Sign up');</script>");
             return RedirectToAction("../Home/Index");

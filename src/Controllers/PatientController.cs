@@ -34,7 +34,7 @@ namespace RalteRex.Controllers
             {
                 HttpPostedFileBase file = Request.Files[i];
                 String un = d.Id + ".jpg";
-                file.SaveAs(Server.MapPath("~\\image\\pat\\" + un));
+                file.SaveAs(Server.MapPath("~/image/pat/" + un));
 
             }
             Response.Write("<script language='javascript'>alert('Successfully Sign up');</script>");
