@@ -1,4 +1,3 @@
-using System.Net;
 using System.Text.RegularExpressions;
 
 public class DoctorTests
@@ -33,7 +32,7 @@ public class DoctorTests
         var id = Site.DoctorId(doctor);
         Assert.Contains("/Doctor/Profile/" + id, site.Login(doctor, "pw"));
         Assert.Contains("Clinic Heart, hospital , fee 420", site.Get("Doctor/Profile/" + id));
-        Assert.Equal(HttpStatusCode.OK, site.Status("image/doc/" + id + ".jpg"));
+        Assert.Equal(doctor.Replace(" X", "0"), site.Get("image/doc/" + id + ".jpg"));
     }
 
     [Fact]

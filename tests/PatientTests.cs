@@ -1,4 +1,3 @@
-using System.Net;
 using System.Text.RegularExpressions;
 
 public class PatientTests
@@ -10,7 +9,7 @@ public class PatientTests
         var home = site.NewPatient();
         Assert.Contains("<h2>Welcome Pat", home);
         var id = Regex.Match(home, @"/Patient/FeedBack/(\d+)").Groups[1].Value;
-        Assert.Equal(HttpStatusCode.OK, site.Status("image/pat/" + id + ".jpg"));
+        Assert.Equal(Regex.Match(home, "Welcome (.*) Y<").Groups[1].Value + "0", site.Get("image/pat/" + id + ".jpg"));
     }
 
     [Fact]

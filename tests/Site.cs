@@ -34,6 +34,7 @@ public class Site
         return Send(path, new FormUrlEncodedContent(pairs));
     }
 
+    // File i holds the first field's value followed by i.
     public string PostFiles(string path, int files, params string[] fields)
     {
         var form = new MultipartFormDataContent();
@@ -43,7 +44,7 @@ public class Site
         }
         for (int i = 0; i < files; i++)
         {
-            form.Add(new ByteArrayContent(new byte[] { 0xFF, 0xD8, (byte)i }), "photo", "photo" + i + ".jpg");
+            form.Add(new StringContent(fields[1] + i), "photo", "photo" + i + ".jpg");
         }
         return Send(path, form);
     }

@@ -48,7 +48,7 @@ namespace RalteRex.Controllers
 
                     string name = d.Id + "_" + i + ".jpg";
 
-                    f.SaveAs(Server.MapPath("~\\image\\dis\\" + name));
+                    f.SaveAs(Server.MapPath("~/image/dis/" + name));
                 }
                 Response.Write("<script language='javascript'>alert('Successfully Disease Add');</script>");
                 return RedirectToAction("AddDis");
