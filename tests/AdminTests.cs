@@ -48,17 +48,13 @@ public class AdminTests
     [Fact]
     public void DocRatesRanksDoctorsAndDeletionRemovesOne()
     {
-        var first = Site.NewDoctor();
-        var booked = Site.NewDoctor();
-        var patient = new Site();
-        patient.NewPatient();
-        patient.Post("Patient/SaveApp", "DID", Site.DoctorId(booked).ToString());
+        var doctors = Site.DoctorsByAppointments();
         var site = Admin();
         var rates = site.Get("Admin/DocRates");
-        Assert.True(rates.IndexOf(booked) < rates.IndexOf(first));
-        site.Post("Admin/DeletionDocOccure", "Id", Site.DoctorId(first).ToString());
-        Assert.DoesNotContain(first, site.Get("Admin/ViewForDoc"));
-        Assert.DoesNotContain(first, site.Get("Admin/Doc"));
+        Assert.True(rates.IndexOf(doctors[0]) < rates.IndexOf(doctors[1]));
+        site.Post("Admin/DeletionDocOccure", "Id", Site.DoctorId(doctors[1]).ToString());
+        Assert.DoesNotContain(doctors[1], site.Get("Admin/ViewForDoc"));
+        Assert.DoesNotContain(doctors[1], site.Get("Admin/Doc"));
     }
 
     [Fact]

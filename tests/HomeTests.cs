@@ -49,12 +49,8 @@ public class HomeTests
     [Fact]
     public void AboutListsDoctorsByAppointments()
     {
-        var first = Site.NewDoctor();
-        var booked = Site.NewDoctor();
-        var patient = new Site();
-        patient.NewPatient();
-        patient.Post("Patient/SaveApp", "DID", Site.DoctorId(booked).ToString());
+        var doctors = Site.DoctorsByAppointments();
         var page = new Site().Get("Home/About");
-        Assert.True(page.IndexOf(booked) < page.IndexOf(first));
+        Assert.True(page.IndexOf(doctors[0]) < page.IndexOf(doctors[1]));
     }
 }

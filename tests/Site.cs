@@ -72,6 +72,17 @@ public class Site
         return Login(fname + " Y", "pw");
     }
 
+    // Two new doctors, the first booked once by a new patient, the second never.
+    public static string[] DoctorsByAppointments()
+    {
+        var unbooked = NewDoctor();
+        var booked = NewDoctor();
+        var patient = new Site();
+        patient.NewPatient();
+        patient.Post("Patient/SaveApp", "DID", DoctorId(booked).ToString());
+        return new[] { booked, unbooked };
+    }
+
     public static int DoctorId(string name)
     {
         return int.Parse(Regex.Match(new Site().Get("Home/About"), @"Profile/(\d+)"">" + name + "<").Groups[1].Value);
