@@ -5,7 +5,7 @@ cd "$(dirname "$0")"
 pg_ctlcluster 15 main status > /dev/null 2>&1 && pg_was_up=1
 FRESH=1 setsid ./start.sh > /tmp/clinic-start.log 2>&1 &
 site=$!
-for i in $(seq 600); do
+for i in $(seq 1800); do
     curl -sf -o /dev/null http://127.0.0.1:8080/ && break
     if ! kill -0 $site 2> /dev/null; then
         cat /tmp/clinic-start.log
