@@ -7,6 +7,7 @@ namespace RalteRex
         public static void RegisterGlobalFilters(GlobalFilterCollection filters)
         {
             filters.Add(new HandleErrorAttribute());
+            filters.Add(new LoginRequiredAttribute());
         }
     }
 }

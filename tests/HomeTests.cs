@@ -1,5 +1,3 @@
-using System.Net;
-
 public class HomeTests
 {
     [Fact]
@@ -27,7 +25,7 @@ public class HomeTests
         site.NewPatient();
         site.Get("Patient/Doc1");
         Assert.Contains("action=\"/Home/check\"", site.Get("Home/logout"));
-        Assert.Equal(HttpStatusCode.InternalServerError, site.Status("Patient/Doc1"));
+        Assert.Contains("action=\"/Home/check\"", site.Get("Patient/Doc1"));
     }
 
     [Fact]
