@@ -69,6 +69,7 @@ public class PatientTests
         var name = Regex.Match(site.NewPatient(), "Welcome (.*)</h2>").Groups[1].Value;
         var text = Site.Unique("Thanks");
         site.Post("Patient/SaveFeedback", "Message", text);
+        Assert.DoesNotContain("Password", site.Address!.Query);
         Assert.Contains(name + ": " + text, site.Get(""));
         site.Post("Patient/SaveContact", "name", name, "Email", "p@x", "Message", text);
         Assert.Equal("1", Site.Sql("select count(*) from \"Contacts\" where \"Message\" = :'v'", text));

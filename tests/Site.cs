@@ -12,6 +12,9 @@ public class Site
         BaseAddress = new Uri("http://127.0.0.1:8080/")
     };
 
+    // Where the last post landed, after its redirects.
+    public Uri? Address { get; private set; }
+
     public static string Unique(string prefix)
     {
         return prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
@@ -91,6 +94,7 @@ public class Site
     private string Send(string path, HttpContent content)
     {
         var response = client.PostAsync(path, content).Result;
+        Address = response.RequestMessage!.RequestUri;
         var text = response.Content.ReadAsStringAsync().Result;
         Assert.True(response.IsSuccessStatusCode, text);
         return text;

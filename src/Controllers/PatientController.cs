@@ -147,7 +147,7 @@ namespace RalteRex.Controllers
             f.name = d.Name;
             db.Feedbacks.Add(f);
             db.SaveChanges();
-            return RedirectToAction("FeedBack",d);
+            return RedirectToAction("FeedBack", new { d.Id, d.Name });
 
         }
         [HttpPost]
