@@ -1,3 +1,4 @@
+using System.Net;
 using System.Text.RegularExpressions;
 
 public class DoctorTests
@@ -22,6 +23,7 @@ public class DoctorTests
         Assert.Equal(clinics, Count("Clinics"));
         Assert.Equal(hospitals, Count("Hospitals"));
         Assert.Contains("<h2>Welcome " + doctor, new Site().Login(doctor, "pw"));
+        Assert.Equal("0", Site.Sql("select count(*) from \"Doctors\" d, \"Status\" s where d.\"Name\" = :'v' and s.\"User\" = :'v' and 'pw' in (d.\"Password\", s.\"Pass\")", doctor));
     }
 
     [Fact]
@@ -42,7 +44,11 @@ public class DoctorTests
         var doctor = Site.NewDoctor();
         var id = Site.DoctorId(doctor).ToString();
         site.Login(doctor, "pw");
-        Assert.Contains("value=\"1 St Town\"", site.Get("Doctor/View4Update"));
+        var page = site.Get("Doctor/View4Update");
+        Assert.Contains("value=\"1 St Town\"", page);
+        var stored = WebUtility.HtmlDecode(Regex.Match(page, "name=\"Password\"[^>]*value=\"([^\"]*)\"").Groups[1].Value);
+        site.Post("Doctor/UpdateOccure", "Name", doctor, "Password", stored, "Clinic", "Eye");
+        Assert.Contains("Welcome " + doctor, new Site().Login(doctor, "pw"));
         var name = Site.Unique("New");
         Assert.Contains("Welcome " + name, site.Post("Doctor/UpdateOccure", "Id", id, "Name", name, "Password", "pw2", "Clinic", "Eye"));
         Assert.Contains("Welcome " + name, new Site().Login(name, "pw2"));

@@ -59,6 +59,7 @@ public class PatientTests
         var name = Site.Unique("New");
         Assert.Contains("Welcome " + name, site.Post("Patient/UpdateOccure", "Name", name, "Password", "pw2", "City", "Elsewhere", "first", "1", "last", "2"));
         Assert.Contains("Welcome " + name, new Site().Login(name, "pw2"));
+        Assert.Equal("0", Site.Sql("select count(*) from \"Patients\" p, \"Status\" s where p.\"Name\" = :'v' and s.\"User\" = :'v' and 'pw2' in (p.\"Password\", s.\"Pass\")", name));
         Assert.Contains("The name or password is wrong.", new Site().Login(name, "pw"));
     }
 

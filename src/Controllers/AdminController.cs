@@ -35,6 +35,10 @@ namespace RalteRex.Controllers
         }
         public ActionResult SaveDis(Disease d)
         {
+            if (!"admin".Equals(Session["role"]))
+            {
+                return RedirectToAction("login", "Home");
+            }
             userEntities2 e = new userEntities2();
                 d.Id = 1;
                 d.DateUpdated = Convert.ToString(DateTime.UtcNow);
@@ -86,11 +90,17 @@ namespace RalteRex.Controllers
                     select x;
             return View("DelDoc",r);
         }
+        [HttpPost]
         public ActionResult DeletionDocOccure(Doctor d)
         {
+            if (!"admin".Equals(Session["role"]))
+            {
+                return RedirectToAction("login", "Home");
+            }
             userEntities2 e = new userEntities2();
             Doctor tmp1 = e.Doctors.First(x => x.Id == d.Id);
             e.Doctors.Remove(tmp1);
+            e.Status.Remove(e.Status.First(x => x.Status1.Equals("doc") && x.User.Trim().Equals(tmp1.Name.Trim())));
             e.SaveChanges();
             return RedirectToAction("ViewForDoc");
 
@@ -108,15 +118,20 @@ namespace RalteRex.Controllers
 
         public ActionResult Edit(Admin e,Status s)
         {
-
+            if (!"admin".Equals(Session["role"]))
+            {
+                return RedirectToAction("login", "Home");
+            }
+            e.Id = (int)Session["user"];
             s.User = e.Name;
             s.Pass = e.pass;
             userEntities2 tmp = new userEntities2();
+            string name = tmp.Admins.Where(x => x.Id == e.Id).Select(x => x.Name).First();
+            s.Id = tmp.Status.Where(x => x.User.Equals(name)).Select(x => x.Id).First();
             tmp.Entry(s).State = EntityState.Modified;
             tmp.SaveChanges();
             tmp.Entry(e).State = EntityState.Modified;
             tmp.SaveChanges();
-            e.Id = (int)Session["user"];
             e = tmp.Admins.First(x => x.Id == e.Id);
             return View("index",e);
            
@@ -139,8 +154,16 @@ namespace RalteRex.Controllers
         }
         public ActionResult UpdateOccure(Doctor d)// occure updatation of doctor
         {
+            if (!"admin".Equals(Session["role"]))
+            {
+                return RedirectToAction("login", "Home");
+            }
             userEntities2 tmp = new userEntities2();
             Doctor tmp1 = tmp.Doctors.First(x => x.Id == d.Id);
+            if (d.Password != tmp1.Password)
+            {
+                d.Password = PasswordHash.Hash(d.Password);
+            }
             Status s = new Status();
             s = tmp.Status.First(x => x.User.Trim().Equals(tmp1.Name.Trim()));
             

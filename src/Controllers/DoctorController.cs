@@ -60,6 +60,7 @@ namespace RalteRex.Controllers
             d.day = 0;
             d.Name = Request["fname"] + " " + Request["lname"];
             d.NoOfAppointments = 0;
+            d.Password = PasswordHash.Hash(d.Password);
             ctx.Doctors.Add(d);
 
             s.Pass = d.Password;
@@ -152,7 +153,12 @@ namespace RalteRex.Controllers
         public ActionResult UpdateOccure(Doctor d)
         {
             userEntities2 tmp = new userEntities2();
+            d.Id = (int)Session["user"];
             Doctor tmp1 = tmp.Doctors.First(x => x.Id == d.Id);
+            if (d.Password != tmp1.Password)
+            {
+                d.Password = PasswordHash.Hash(d.Password);
+            }
             Status s = new Status();
             s = tmp.Status.First(x => x.User.Trim().Equals(tmp1.Name.Trim()));
 

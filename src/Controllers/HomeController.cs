@@ -47,22 +47,24 @@ namespace RalteRex.Controllers
             Status s = new Status();
             try
             {
-                s = db.Status.First(x => (x.User.Equals(uname) && x.Pass.Equals(password)));
+                s = db.Status.Where(x => x.User.Equals(uname)).AsEnumerable().First(x => PasswordHash.Verify(password, x.Pass));
 
                 if (s.Status1.Equals("pat"))
                 {
                     Patient p = new Patient();
                 
-                        p = db.Patients.First(x => (x.Name.Equals(uname) && x.Password.Equals(password)));
+                        p = db.Patients.Where(x => x.Name.Equals(uname)).AsEnumerable().First(x => PasswordHash.Verify(password, x.Password));
                     Session["user"] = p.Id;
+                    Session["role"] = s.Status1;
                   
                     return View("../Patient/login",p);
                 }
                 else if (s.Status1.Equals("doc"))
                 {
                     Doctor doc = new Doctor();
-                    doc = db.Doctors.First(x => (x.Name.Equals(uname) && x.Password.Equals(password)));
+                    doc = db.Doctors.Where(x => x.Name.Equals(uname)).AsEnumerable().First(x => PasswordHash.Verify(password, x.Password));
                     Session["user"] = doc.Id;
+                    Session["role"] = s.Status1;
                
                     return View("../Doctor/login",doc);
                 }
@@ -71,6 +73,7 @@ namespace RalteRex.Controllers
                     Admin ad = new Admin();
                     ad = db.Admins.First(x=>(x.Name.Equals(uname) && x.pass.Equals(password)));
                     Session["user"] = ad.Id;
+                    Session["role"] = s.Status1;
                   
                     return View("../Admin/index", ad);
                 }

@@ -22,6 +22,7 @@ namespace RalteRex.Controllers
             d.day=0;
             d.Name = Request["fname"] + " " + Request["lname"];
             userEntities2 db = new userEntities2();
+            d.Password = PasswordHash.Hash(d.Password);
             db.Patients.Add(d);
             
             s.Pass = d.Password;
@@ -167,6 +168,10 @@ namespace RalteRex.Controllers
             userEntities2 db = new userEntities2();
             int id = (int)Session["user"];
             var pat = db.Patients.First(x => x.Id == id);
+            if (d.Password != pat.Password)
+            {
+                d.Password = PasswordHash.Hash(d.Password);
+            }
             var status = new Status();
             status = db.Status.First(x => x.User.Trim().Equals(pat.Name.Trim()));
             status.User = d.Name;
