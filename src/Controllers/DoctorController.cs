@@ -155,10 +155,7 @@ namespace RalteRex.Controllers
             userEntities2 tmp = new userEntities2();
             d.Id = (int)Session["user"];
             Doctor tmp1 = tmp.Doctors.First(x => x.Id == d.Id);
-            if (d.Password != tmp1.Password)
-            {
-                d.Password = PasswordHash.Hash(d.Password);
-            }
+            d.Password = PasswordHash.HashIfChanged(d.Password, tmp1.Password);
             Status s = new Status();
             s = tmp.Status.First(x => x.User.Trim().Equals(tmp1.Name.Trim()));
 

@@ -168,10 +168,7 @@ namespace RalteRex.Controllers
             userEntities2 db = new userEntities2();
             int id = (int)Session["user"];
             var pat = db.Patients.First(x => x.Id == id);
-            if (d.Password != pat.Password)
-            {
-                d.Password = PasswordHash.Hash(d.Password);
-            }
+            d.Password = PasswordHash.HashIfChanged(d.Password, pat.Password);
             var status = new Status();
             status = db.Status.First(x => x.User.Trim().Equals(pat.Name.Trim()));
             status.User = d.Name;

@@ -19,6 +19,12 @@ namespace RalteRex.Models
             }
         }
 
+        // An update form sends the stored value back when the password is left as it is.
+        public static string HashIfChanged(string sent, string stored)
+        {
+            return sent == stored ? stored : Hash(sent);
+        }
+
         public static bool Verify(string password, string stored)
         {
             string[] parts = (stored ?? "").Split(':');
