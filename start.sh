@@ -11,7 +11,11 @@ done
 if [ -n "$missing" ]; then
     apt-get update -q && DEBIAN_FRONTEND=noninteractive apt-get install -y -q $missing
 fi
-pg_ctlcluster 15 main status > /dev/null || pg_ctlcluster 15 main start
+# A server that was killed a moment ago can still hold its pid and lock files: try again until one answers.
+for i in $(seq 30); do
+    pg_isready -q && break
+    pg_ctlcluster 15 main start || sleep 1
+done
 pg() { su postgres -c "psql -qtA -c \"$1\""; }
 [ "$(pg "select 1 from pg_roles where rolname = 'clinic'")" = 1 ] || pg "create role clinic login password 'clinic'"
 [ "$FRESH" = 1 ] && pg "drop database if exists clinic"

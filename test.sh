@@ -2,7 +2,7 @@
 # Starts the site as start.sh does on a fresh database, runs the tests against it, stops what it started
 # and exits with the tests' result.
 cd "$(dirname "$0")"
-pg_ctlcluster 15 main status > /dev/null 2>&1 && pg_was_up=1
+pg_isready -q && pg_was_up=1
 FRESH=1 setsid ./start.sh > /tmp/clinic-start.log 2>&1 &
 site=$!
 for i in $(seq 1800); do
