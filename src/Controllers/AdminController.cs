@@ -161,8 +161,7 @@ namespace RalteRex.Controllers
             userEntities2 tmp = new userEntities2();
             Doctor tmp1 = tmp.Doctors.First(x => x.Id == d.Id);
             d.Password = PasswordHash.HashIfChanged(d.Password, tmp1.Password);
-            Status s = new Status();
-            s = tmp.Status.First(x => x.User.Trim().Equals(tmp1.Name.Trim()));
+            Status s = tmp.Status.First(x => x.User.Trim().Equals(tmp1.Name.Trim()));
             
                 s.User = d.Name;
                 s.Pass = d.Password;

@@ -135,10 +135,8 @@ namespace RalteRex.Controllers
 
         public ActionResult Profile(int id)
         {
-            int dId = Convert.ToInt16(id);
             userEntities2 e = new userEntities2();
-            Doctor d = new Doctor();
-            d = e.Doctors.First(x => x.Id == dId);
+            Doctor d = e.Doctors.First(x => x.Id == id);
             return View(d);
 
         }
@@ -156,8 +154,7 @@ namespace RalteRex.Controllers
             d.Id = (int)Session["user"];
             Doctor tmp1 = tmp.Doctors.First(x => x.Id == d.Id);
             d.Password = PasswordHash.HashIfChanged(d.Password, tmp1.Password);
-            Status s = new Status();
-            s = tmp.Status.First(x => x.User.Trim().Equals(tmp1.Name.Trim()));
+            Status s = tmp.Status.First(x => x.User.Trim().Equals(tmp1.Name.Trim()));
 
             s.User = d.Name;
             s.Pass = d.Password;

@@ -10,11 +10,10 @@ namespace RalteRex.Controllers
         public ActionResult Index()
         {
             userEntities2 db = new userEntities2(); 
-            var iuser = new Models.Disease();
-            iuser = db.Diseases.First();
+            var disease = db.Diseases.First();
             ViewBag.n = db.Feedbacks;
        
-            return View(iuser);
+            return View(disease);
 
         }
         public ActionResult About()
@@ -44,16 +43,13 @@ namespace RalteRex.Controllers
             var password = Request["pass"];
           
 
-            Status s = new Status();
             try
             {
-                s = db.Status.Where(x => x.User.Equals(uname)).AsEnumerable().First(x => PasswordHash.Verify(password, x.Pass));
+                Status s = db.Status.Where(x => x.User.Equals(uname)).AsEnumerable().First(x => PasswordHash.Verify(password, x.Pass));
 
                 if (s.Status1.Equals("pat"))
                 {
-                    Patient p = new Patient();
-                
-                        p = db.Patients.Where(x => x.Name.Equals(uname)).AsEnumerable().First(x => PasswordHash.Verify(password, x.Password));
+                    Patient p = db.Patients.Where(x => x.Name.Equals(uname)).AsEnumerable().First(x => PasswordHash.Verify(password, x.Password));
                     Session["user"] = p.Id;
                     Session["role"] = s.Status1;
                   
@@ -61,8 +57,7 @@ namespace RalteRex.Controllers
                 }
                 else if (s.Status1.Equals("doc"))
                 {
-                    Doctor doc = new Doctor();
-                    doc = db.Doctors.Where(x => x.Name.Equals(uname)).AsEnumerable().First(x => PasswordHash.Verify(password, x.Password));
+                    Doctor doc = db.Doctors.Where(x => x.Name.Equals(uname)).AsEnumerable().First(x => PasswordHash.Verify(password, x.Password));
                     Session["user"] = doc.Id;
                     Session["role"] = s.Status1;
                
@@ -70,8 +65,7 @@ namespace RalteRex.Controllers
                 }
                 else
                 {
-                    Admin ad = new Admin();
-                    ad = db.Admins.First(x=>(x.Name.Equals(uname) && x.pass.Equals(password)));
+                    Admin ad = db.Admins.First(x=>(x.Name.Equals(uname) && x.pass.Equals(password)));
                     Session["user"] = ad.Id;
                     Session["role"] = s.Status1;
                   

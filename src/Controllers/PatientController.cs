@@ -169,8 +169,7 @@ namespace RalteRex.Controllers
             int id = (int)Session["user"];
             var pat = db.Patients.First(x => x.Id == id);
             d.Password = PasswordHash.HashIfChanged(d.Password, pat.Password);
-            var status = new Status();
-            status = db.Status.First(x => x.User.Trim().Equals(pat.Name.Trim()));
+            var status = db.Status.First(x => x.User.Trim().Equals(pat.Name.Trim()));
             status.User = d.Name;
             status.Pass = d.Password;
             db.Entry(status).State = Microsoft.EntityFrameworkCore.EntityState.Modified;
