@@ -98,9 +98,9 @@ namespace RalteRex.Controllers
                 return RedirectToAction("login", "Home");
             }
             userEntities2 e = new userEntities2();
-            Doctor tmp1 = e.Doctors.First(x => x.Id == d.Id);
-            e.Doctors.Remove(tmp1);
-            e.Status.Remove(e.Status.First(x => x.Status1.Equals("doc") && x.User.Trim().Equals(tmp1.Name.Trim())));
+            Doctor doc = e.Doctors.First(x => x.Id == d.Id);
+            e.Doctors.Remove(doc);
+            e.Status.Remove(e.Status.First(x => x.Status1.Equals("doc") && x.User.Trim().Equals(doc.Name.Trim())));
             e.SaveChanges();
             return RedirectToAction("ViewForDoc");
 
@@ -125,14 +125,14 @@ namespace RalteRex.Controllers
             e.Id = (int)Session["user"];
             s.User = e.Name;
             s.Pass = e.pass;
-            userEntities2 tmp = new userEntities2();
-            string name = tmp.Admins.Where(x => x.Id == e.Id).Select(x => x.Name).First();
-            s.Id = tmp.Status.Where(x => x.User.Equals(name)).Select(x => x.Id).First();
-            tmp.Entry(s).State = EntityState.Modified;
-            tmp.SaveChanges();
-            tmp.Entry(e).State = EntityState.Modified;
-            tmp.SaveChanges();
-            e = tmp.Admins.First(x => x.Id == e.Id);
+            userEntities2 db = new userEntities2();
+            string name = db.Admins.Where(x => x.Id == e.Id).Select(x => x.Name).First();
+            s.Id = db.Status.Where(x => x.User.Equals(name)).Select(x => x.Id).First();
+            db.Entry(s).State = EntityState.Modified;
+            db.SaveChanges();
+            db.Entry(e).State = EntityState.Modified;
+            db.SaveChanges();
+            e = db.Admins.First(x => x.Id == e.Id);
             return View("index",e);
            
         }
@@ -158,29 +158,29 @@ namespace RalteRex.Controllers
             {
                 return RedirectToAction("login", "Home");
             }
-            userEntities2 tmp = new userEntities2();
-            Doctor tmp1 = tmp.Doctors.First(x => x.Id == d.Id);
-            d.Password = PasswordHash.HashIfChanged(d.Password, tmp1.Password);
-            Status s = tmp.Status.First(x => x.User.Trim().Equals(tmp1.Name.Trim()));
+            userEntities2 db = new userEntities2();
+            Doctor doc = db.Doctors.First(x => x.Id == d.Id);
+            d.Password = PasswordHash.HashIfChanged(d.Password, doc.Password);
+            Status s = db.Status.First(x => x.User.Trim().Equals(doc.Name.Trim()));
             
                 s.User = d.Name;
                 s.Pass = d.Password;
-                tmp.Entry(s).State = EntityState.Modified; 
+                db.Entry(s).State = EntityState.Modified; 
             
-                tmp1.Name = d.Name;
-                tmp1.Hospital = d.Hospital;
-                tmp1.Clinic = d.Clinic;
-                tmp1.Email = d.Email;
-                tmp1.Password = d.Password;
-                tmp1.sex = d.sex;
-                tmp1.month = d.month;
-                tmp1.Telephone_ = d.Telephone_;
-                tmp1.City = d.City;
-                tmp.Entry(tmp1).State = EntityState.Modified;
-                tmp.SaveChanges();
+                doc.Name = d.Name;
+                doc.Hospital = d.Hospital;
+                doc.Clinic = d.Clinic;
+                doc.Email = d.Email;
+                doc.Password = d.Password;
+                doc.sex = d.sex;
+                doc.month = d.month;
+                doc.Telephone_ = d.Telephone_;
+                doc.City = d.City;
+                db.Entry(doc).State = EntityState.Modified;
+                db.SaveChanges();
                 Admin a = new Admin();
                 a.Id = (int)Session["user"];
-                a = tmp.Admins.First(x => x.Id == a.Id);
+                a = db.Admins.First(x => x.Id == a.Id);
                 
                 return View("index",a);
                

@@ -150,30 +150,30 @@ namespace RalteRex.Controllers
         }
         public ActionResult UpdateOccure(Doctor d)
         {
-            userEntities2 tmp = new userEntities2();
+            userEntities2 db = new userEntities2();
             d.Id = (int)Session["user"];
-            Doctor tmp1 = tmp.Doctors.First(x => x.Id == d.Id);
-            d.Password = PasswordHash.HashIfChanged(d.Password, tmp1.Password);
-            Status s = tmp.Status.First(x => x.User.Trim().Equals(tmp1.Name.Trim()));
+            Doctor doc = db.Doctors.First(x => x.Id == d.Id);
+            d.Password = PasswordHash.HashIfChanged(d.Password, doc.Password);
+            Status s = db.Status.First(x => x.User.Trim().Equals(doc.Name.Trim()));
 
             s.User = d.Name;
             s.Pass = d.Password;
-            tmp.Entry(s).State = EntityState.Modified;
+            db.Entry(s).State = EntityState.Modified;
 
-            tmp1.Name = d.Name;
-            tmp1.Hospital = d.Hospital;
-            tmp1.Clinic = d.Clinic;
-            tmp1.Email = d.Email;
-            tmp1.Password = d.Password;
-            tmp1.sex = d.sex;
-            tmp1.month = d.month;
-            tmp1.Telephone_ = d.Telephone_;
-            tmp1.City = d.City;
-            tmp.Entry(tmp1).State = EntityState.Modified;
-            tmp.SaveChanges();
+            doc.Name = d.Name;
+            doc.Hospital = d.Hospital;
+            doc.Clinic = d.Clinic;
+            doc.Email = d.Email;
+            doc.Password = d.Password;
+            doc.sex = d.sex;
+            doc.month = d.month;
+            doc.Telephone_ = d.Telephone_;
+            doc.City = d.City;
+            db.Entry(doc).State = EntityState.Modified;
+            db.SaveChanges();
             Doctor t = new Doctor();
             t.Id = (int)Session["user"];
-            t = tmp.Doctors.First(x => x.Id == t.Id);
+            t = db.Doctors.First(x => x.Id == t.Id);
 
             return View("login",t);
             
